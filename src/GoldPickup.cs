@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class GoldPickup : MonoBehaviour {
+
+    public GRSpriteAnimator animator;
+    public GameObject animatedParticle;
+
+    public float lowMass = 0.5f;
+    public float highMasss = 3f;
+
+    [SerializeField]
+    private LayerMask m_GroundCollision;
+
+    private SpriteRenderer m_spriteRenderer;
+
+    void Start()
+    {
+        Rigidbody2D rigidBody = GetComponent<Rigidbody2D>();
+        // A random mass per pickup makes identical spawns scatter differently.
+        rigidBody.mass = Random.Range (lowMass, highMasss);
+
+        m_spriteRenderer = GetComponent<SpriteRenderer>();
+        animator.PlayAnim("gold_idle", false);
+    }
+
+    public void OnCollisionEnter2D(Collision2D coll)
+    {
+        // Collide with ground
+        if ((m_GroundCollision.value & (1 << coll.gameObject.layer)) != 0)
+        {
+            // The landing sound plays only when the pickup is on screen, which keeps off-screen
+            // pickups silent.
+            if (m_spriteRenderer.isVisible)
+            {
+                SoundEffects.PlaySoundFX(SoundEffects.soundList.coinHitGround);
+            }
+        }
+    }
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        GameObject go = other.gameObject;
+        // The pickup reacts only to objects on layer 14. Its effect is applied before despawning,
+        // since despawn returns this object to the pool.
+        if (go.layer == 14)
+        {
+            PlayerMissionData.CollectGold(1);
+            PlayPickupEffect();
+            TrashMan.despawn(gameObject);
+        }
+    }
+
+    private void PlayPickupEffect()
+    {
+        SoundEffects.PlayCoinCollect();
+        // The particle comes from the TrashMan pool, and an AnimatedParticle component on it is
+        // optional.
+        GameObject particleGameObject = TrashMan.spawn(animatedParticle, gameObject.transform.position, new Quaternion() );
+        AnimatedParticle particle = particleGameObject.GetComponent<AnimatedParticle>();
+        if (particle)
+        {
+            particle.PlayEffect();
+        }
+    }
+}

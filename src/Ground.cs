@@ -1,0 +1,6 @@
+using UnityEngine;
+using Kernys.Bson;
+
+public class Ground : LevelItem {
+
+}

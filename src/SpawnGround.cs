@@ -1,0 +1,4 @@
+using Kernys.Bson;
+using UnityEngine;
+
+public class SpawnGround : LevelItem {}

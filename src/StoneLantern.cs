@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StoneLantern : BreakableObject {
+    void Start()
+    {
+        breakSound = SoundEffects.soundList.stoneLanternBreak;
+    }
+
+}
