@@ -2,12 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Kernys.Bson;
 
-public enum EnemyMoveDirection {
-	None,
-	Left,
-	Right
-}
-
 public class GoombaEnemy : LevelItem {
 
 	public GRSpriteAnimator m_animator;

@@ -42,7 +42,7 @@ public class LevelManager : MonoBehaviour
     [SerializeField]
     private LayerMask m_cleanUpMask;
 
-    private MissionData m_missionData = null;
+    private MissionData m_missionData;
     private bool m_checkForWin = false;
 
     //In-game status
@@ -151,6 +151,8 @@ public class LevelManager : MonoBehaviour
         ninja.gameObject.SetActive(true);
         DeSpawnAllObjects();
         ninja.ResetNinja();
+        nextGroundPos = groundStartPoint.position;
+        InitRandom(Random.Range(System.Int32.MinValue, System.Int32.MaxValue));
 
         SetNextMagnetDistance();
         SetNextSeekerDistance();
@@ -397,8 +399,8 @@ public class LevelManager : MonoBehaviour
             }
             m_infiltrationDistance += m_endSequenceWidth;
 
-            // Keeps adding simulated sections until the total strictly exceeds the goal.
-            while (m_infiltrationDistance <= m_missionData.goal)
+            // Keeps adding simulated sections until the total reaches the goal, as AddNewSection does.
+            while (m_infiltrationDistance < m_missionData.goal)
             {
                 m_infiltrationDistance += SimulateAddNewSectionGetWidth();
             }

@@ -13,5 +13,6 @@ public enum MissionType
     /// <summary>
     /// Values follow declaration order, so Endless is 5.
     /// </summary>
-    Endless
+    Endless,
+    Defense
 }

@@ -1,13 +1,6 @@
 using UnityEngine;
 using Prime31;
 
-public enum SwipeDetectScreen {
-    Left,
-    Right,
-    Whole,
-    None
-}
-
 public class SwipeDetector : MonoBehaviour {
 
     public SwipeDetectScreen swipeDetectScreen = SwipeDetectScreen.Left;

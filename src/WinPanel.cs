@@ -59,7 +59,7 @@ public class WinPanel : UIPanel
         xpSummary.text = ((int)missionData.experience).ToString();
 
         // Any chest type other than None counts as exactly one chest.
-        if (chestType == ChestAwardType.None)
+        if (chestType == ChestAwardType.CHEST_EMPTY)
         {
             chestText.text = "0";
         }

@@ -1,0 +1,19 @@
+/// <summary>
+/// Physics layer numbers, as set in the scene; same numbers as GameLayers. Layer 19 (one-way
+/// platform) is compared as a literal in Ninja.
+/// </summary>
+public enum GameLayer
+{
+	/// <summary>
+	/// The ninja's body.
+	/// </summary>
+	NinjaLayer = 9,
+	/// <summary>
+	/// Thrown shurikens.
+	/// </summary>
+	Sword = 10,
+	/// <summary>
+	/// The ninja's pickup trigger; the pickups compare layer 14 as a literal.
+	/// </summary>
+	NinjaTrigger = 14,
+}
