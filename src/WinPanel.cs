@@ -58,7 +58,7 @@ public class WinPanel : UIPanel
         coinSummary.text = PlayerMissionData.Gold.ToString();
         xpSummary.text = ((int)missionData.experience).ToString();
 
-        // Any chest type other than None counts as exactly one chest.
+        // Any chest type other than CHEST_EMPTY counts as exactly one chest.
         if (chestType == ChestAwardType.CHEST_EMPTY)
         {
             chestText.text = "0";

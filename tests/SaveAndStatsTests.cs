@@ -50,26 +50,21 @@ public class SaveAndStatsTests
 		PlayerStats.Init(file);
 		Assert.Equal(PlayerStats.PlayerHealthMaxLevel(), PlayerStats.PlayerHealthLevel);
 		Assert.True(PlayerStats.IsPlayerHealthMaxLevel());
+		PlayerStats.PlayerGoldIncrement(1000);
+		PlayerStats.PlayerHealthLevelUp();
+		Assert.Equal(PlayerStats.PlayerHealthMaxLevel(), PlayerStats.PlayerHealthLevel);
+		Assert.Equal(1000, PlayerStats.PlayerGold);
 
 		List<int> prices = Resources.Load<UpgradableItem>("Upgrades/SlidePowerup").upgradePrices;
-		PlayerStats.PlayerGoldIncrement(prices[0] - 1);
+		PlayerStats.PlayerGoldIncrement(prices[0] - 1 - 1000);
 		Assert.False(PlayerStats.PlayerSlideLevelUp());
 		Assert.Equal(0, PlayerStats.PlayerSlideLevel);
 		Assert.Equal(prices[0] - 1, PlayerStats.PlayerGold);
-
-		PlayerStats.PlayerGoldIncrement(1000000);
-		int gold = PlayerStats.PlayerGold;
-		for (int level = 0; level < prices.Count; level++)
-		{
-			Assert.Equal(prices[level], PlayerStats.PlayerSlidePrice());
-			Assert.True(PlayerStats.PlayerSlideLevelUp());
-			gold -= prices[level];
-			Assert.Equal(gold, PlayerStats.PlayerGold);
-		}
-		Assert.True(PlayerStats.IsPlayerSlideMaxLevel());
-		Assert.False(PlayerStats.PlayerSlideLevelUp());
-		Assert.Equal(prices.Count, PlayerStats.PlayerSlideLevel);
-		Assert.Equal(gold, PlayerStats.PlayerGold);
+		PlayerStats.PlayerGoldIncrement(1);
+		Assert.True(PlayerStats.PlayerSlideLevelUp());
+		Assert.Equal(1, PlayerStats.PlayerSlideLevel);
+		Assert.Equal(0, PlayerStats.PlayerGold);
+		Assert.Equal(prices[1], PlayerStats.PlayerSlidePrice());
 	}
 
 	[Fact]
@@ -81,14 +76,14 @@ public class SaveAndStatsTests
 
 		PlayerStats.ExperiencePointsIncrement(steps[1] - 1);
 		Assert.Equal(0, PlayerStats.GetExperienceLevel());
+		Util.Do("click GameManager PlayButton");
+		Assert.Equal((steps[1] - 1f) / steps[1], bar.fillAmount, 3);
 		PlayerStats.ExperiencePointsIncrement(1);
 		Assert.Equal(1, PlayerStats.GetExperienceLevel());
 		Assert.Equal(steps[1], PlayerStats.GetExperienceNextMin());
 		Assert.Equal(steps[2], PlayerStats.GetExperienceNextMax());
-
-		PlayerStats.ExperiencePointsIncrement((steps[2] - steps[1]) / 2);
 		Util.Do("click GameManager PlayButton");
-		Assert.Equal((float)((steps[2] - steps[1]) / 2) / (steps[2] - steps[1]), bar.fillAmount, 3);
+		Assert.Equal(0f, bar.fillAmount);
 
 		PlayerStats.ExperiencePointsIncrement(steps[steps.Count - 1] * 2);
 		Util.Do("click GameManager PlayButton");

@@ -19,12 +19,14 @@ public static class Util
 	}
 
 	/// <summary>
-	/// A clean engine on a new save folder; the player's stats come from a new save file.
+	/// A clean engine on a new save folder; the player's stats come from a new save file. The
+	/// sign-in platform is active as GameManager.Awake leaves it (stats report events to it).
 	/// </summary>
 	public static ObfuscatedFile Stats()
 	{
 		EngineHost.Reset();
 		Application.persistentDataPath = NewFolder();
+		SocialManager.Initialize();
 		ObfuscatedFile file = new ObfuscatedFile("stats");
 		PlayerStats.Init(file);
 		return file;

@@ -1,0 +1,205 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Kernys.Bson;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The rules under a run: the built level, the panel stack, input, meters and health.
+/// </summary>
+public class PlayRulesTests
+{
+	static object LevelStatic(string name)
+	{
+		return typeof(LevelManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+	}
+
+	[Fact]
+	public void InfiltrationWidthPredictionMatchesTheBuiltRun()
+	{
+		GameManager gm = Util.Menu();
+		float winWidth = (float)SimpleBSON.Load(LevelManager.LoadSectionResource("WinSection"))["width"].doubleValue;
+		HashSet<int> goals = new HashSet<int>();
+		for (int i = 0; i < gm.missionList.missions.Count; i++)
+		{
+			MissionData mission = gm.missionList.missions[i];
+			if (mission.missionType != MissionType.Infiltration || !goals.Add(mission.goal))
+			{
+				continue;
+			}
+			gm.MainMenuToShowIntro(0, mission, i, 0);
+			// What the ground collector does each time it meets a spawn marker.
+			for (int n = 0; n < 100 && !(bool)LevelStatic("m_endLoaded"); n++)
+			{
+				LevelManager.SpawnNextSection(new GameObject("SpawnGround"));
+			}
+			float built = ((Vector3)LevelStatic("nextGroundPos")).x - LevelManager.instance.groundStartPoint.position.x - winWidth;
+			Assert.True(LevelManager.InfiltrationDistance == built, "goal " + mission.goal + ": predicted " + LevelManager.InfiltrationDistance + ", built " + built);
+			gm.InGameQuit();
+		}
+	}
+
+	[Fact]
+	public void PanelStackAndBackKey()
+	{
+		GameManager gm = Util.Menu();
+		Util.Do("click GameManager MainMenuToSettings");
+		gm.PushUIPanel(gm.settingsPanel);
+		gm.PopUIPanel(gm.askToQuitPanel);
+		Assert.Equal("SettingsPanel", Util.Top());
+		Util.Do("back");
+		Assert.Equal("MainPanel", Util.Top());
+		Assert.False(gm.settingsPanel.gameObject.activeSelf);
+
+		Util.Do("back");
+		Assert.Equal("IntroPanel", Util.Top());
+		Assert.False(gm.mainPanel.gameObject.activeSelf);
+		gm.PushUIPanel(gm.infoPanel);
+		Util.Do("back");
+		Assert.Equal("AskToQuitPanel", Util.Top());
+		Util.Do("back");
+		Assert.Equal("InfoPanel", Util.Top());
+		Assert.False(gm.askToQuitPanel.gameObject.activeSelf);
+	}
+
+	static void Touch(int finger, float x, float y, Vector2 delta, TouchPhase phase)
+	{
+		Touch t = new Touch();
+		t.fingerId = finger;
+		t.position = new Vector2(x, y);
+		t.deltaPosition = delta;
+		t.phase = phase;
+		Input.SetTouches(t);
+		EngineHost.Frame(Program.FRAME);
+	}
+
+	/// <summary>
+	/// A finger moved by (cmX, cmY) in four frames and held; returns the input state while held,
+	/// then lifts it.
+	/// </summary>
+	static NinjaInputState Drag(int finger, float x, float cmX, float cmY)
+	{
+		Vector2 step = new Vector2(cmX, cmY) * (Prime31.TouchKitLite.instance.screenPixelsPerCm / 4f);
+		Vector2 start = new Vector2(x, Screen.height * 0.5f);
+		Touch(finger, start.x, start.y, Vector2.zero, TouchPhase.Began);
+		for (int i = 1; i <= 4; i++)
+		{
+			Touch(finger, start.x + step.x * i, start.y + step.y * i, step, TouchPhase.Moved);
+		}
+		Vector2 end = start + step * 4;
+		Touch(finger, end.x, end.y, Vector2.zero, TouchPhase.Stationary);
+		NinjaInputState held = NinjaInput.inputState;
+		Touch(finger, end.x, end.y, Vector2.zero, TouchPhase.Ended);
+		EngineHost.Frame(Program.FRAME);
+		return held;
+	}
+
+	[Fact]
+	public void SwipeDetectionAndInputStates()
+	{
+		GameManager gm = Util.Menu();
+		Util.Do("click MainPanel PlayMission MissionButton0", "click GamePanel StartPlayingButton", "click GameManager PauseButton");
+		float left = Screen.width * 0.25f, right = Screen.width * 0.75f;
+
+		Assert.Equal(NinjaInputState.PRESSING_JUMP, Drag(1, left, 0f, 3f));
+		Assert.Equal(NinjaInputState.NONE, NinjaInput.inputState);
+		Assert.Equal(NinjaInputState.PRESSING_SLIDE, Drag(2, left, 0f, -3f));
+		Assert.Equal(NinjaInputState.PRESSING_ATTACK, Drag(3, left, 3f, 0f));
+		Assert.Equal(NinjaInputState.NONE, Drag(4, left, -3f, 0f));
+		Assert.Equal(NinjaInputState.NONE, Drag(5, left, 0f, 1.5f));
+		Assert.Equal(NinjaInputState.NONE, Drag(6, left, 2.5f, 2.5f));
+		Assert.Equal(NinjaInputState.NONE, Drag(7, right, 0f, 3f));
+
+		GameManager.SetSwipeRightSide();
+		Assert.Equal(NinjaInputState.PRESSING_SLIDE, Drag(8, right, 0f, -3f));
+		Assert.Equal(NinjaInputState.NONE, Drag(9, left, 0f, -3f));
+		Touch(10, left, 100f, Vector2.zero, TouchPhase.Began);
+		Assert.True(NinjaInput.IsInputAttacking());
+		Touch(10, left, 100f, Vector2.zero, TouchPhase.Ended);
+		EngineHost.Frame(Program.FRAME);
+		Assert.False(NinjaInput.IsInputAttacking());
+		Touch(11, right, 100f, Vector2.zero, TouchPhase.Began);
+		Assert.Equal(NinjaInputState.PRESSING_JUMP, NinjaInput.inputState);
+		Touch(11, right, 100f, Vector2.zero, TouchPhase.Ended);
+		EngineHost.Frame(Program.FRAME);
+		DataStorage.SetJumpControl(1);
+		Touch(12, right, 100f, Vector2.zero, TouchPhase.Began);
+		Assert.Equal(NinjaInputState.NONE, NinjaInput.inputState);
+	}
+
+	[Fact]
+	public void ShurikenAndSlideMeters()
+	{
+		Util.Stats();
+		LevelManager.tutorialMode = false;
+		GameObject go = new GameObject("Meters");
+		ShurikenMeter shuriken = go.AddComponent<ShurikenMeter>();
+		shuriken.slider = go.AddComponent<Image>();
+		SlideMeter slide = go.AddComponent<SlideMeter>();
+		slide.slider = new GameObject("SlideBar").AddComponent<Image>();
+		shuriken.ResetMeter();
+		slide.ResetMeter();
+
+		// Level 0: five stars, one back each second while not firing, the bar in whole stars.
+		Assert.Equal(5, Shots(shuriken));
+		EngineHost.Frame(1f);
+		Assert.False(shuriken.Fire());
+		shuriken.StopFiring();
+		EngineHost.Frame(1.5f);
+		Assert.Equal(0.2f, shuriken.slider.fillAmount, 3);
+		Assert.Equal(1, Shots(shuriken));
+
+		// Level 0: one second of slide drains in 0.2 s; a new slide needs a full second back.
+		Assert.True(slide.StartSlide());
+		EngineHost.Frame(0.1f);
+		Assert.True(slide.CanSlide());
+		Assert.Equal(0.5f, slide.slider.fillAmount, 3);
+		EngineHost.Frame(0.15f);
+		Assert.False(slide.CanSlide());
+		slide.StopSlide();
+		EngineHost.Frame(0.5f);
+		Assert.False(slide.StartSlide());
+		EngineHost.Frame(0.6f);
+		Assert.True(slide.StartSlide());
+
+		LevelManager.tutorialMode = true;
+		shuriken.ResetMeter();
+		slide.ResetMeter();
+		LevelManager.tutorialMode = false;
+		Assert.Equal(17, Shots(shuriken));
+		Assert.True(slide.StartSlide());
+		EngineHost.Frame(2f);
+		Assert.Equal(1f / 11f, slide.slider.fillAmount, 3);
+	}
+
+	static int Shots(ShurikenMeter meter)
+	{
+		int shots = 0;
+		while (meter.Fire())
+		{
+			shots++;
+		}
+		return shots;
+	}
+
+	[Fact]
+	public void DamageAndHealth()
+	{
+		ObfuscatedFile file = Util.Stats();
+		file.SetInt("playerHealthLevel_Key", 2);
+		PlayerStats.Init(file);
+		PlayerMissionData.ResetHealth();
+		Assert.Equal(3, PlayerMissionData.Health);
+		for (int i = 0; i < 4; i++)
+		{
+			PlayerMissionData.PlayerDamaged(false);
+		}
+		Assert.Equal(0, PlayerMissionData.Health);
+		PlayerMissionData.ResetHealth();
+		PlayerMissionData.PlayerDamaged(false);
+		Assert.Equal(2, PlayerMissionData.Health);
+		PlayerMissionData.PlayerDamaged(true);
+		Assert.Equal(0, PlayerMissionData.Health);
+	}
+}
