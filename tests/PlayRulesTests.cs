@@ -40,6 +40,36 @@ public class PlayRulesTests
 		}
 	}
 
+	/// <summary>
+	/// A knock-back leaves its speed on the body into the next run's drop-in, and throws the ninja up to
+	/// 11 units back: both must land on ground.
+	/// </summary>
+	[Fact]
+	public void KnockBacksLandOnGround()
+	{
+		GameManager gm = Util.Menu();
+		Ninja ninja = LevelManager.instance.ninja;
+		string[] play = { "click MainPanel PlayMission MissionButton1", "click FirstGameControlsPanel CloseButton", "click GamePanel StartPlayingButton" };
+		Util.Do(play);
+		Assert.True(Util.RunUntil(() => Ninja.NinjaPosition().x > 4f, 5f));
+		ninja.Damage();
+		Assert.True(Util.RunUntil(() => gm.gamePanel.continuePanel.isActiveAndEnabled, 5f), "the last heart's hit did not end the run");
+		Util.Do("click ContinuePopup NoContinue");
+		Assert.True(Util.RunUntil(() => gm.failedPanel.nextButton.activeSelf, 10f));
+		Util.Do("click FailedPanel NextButton", "click GameManager UpgradeToMain");
+		Util.Do(play);
+		float low = 9f;
+		Assert.True(Util.RunUntil(() => { low = Mathf.Min(low, Ninja.NinjaPosition().y); return Ninja.NinjaPosition().x > 25f; }, 10f), "the next run did not pass its first section");
+		Assert.True(low > 0.4f, "the next run began off the ground, lowest y " + low);
+
+		PlayerMissionData.Health = 2;
+		Util.Do("swipe up", "wait 0.25", "swipe up", "wait 0.3");
+		ninja.Damage();
+		Util.RunUntil(() => { low = Mathf.Min(low, Ninja.NinjaPosition().y); return false; }, 3f);
+		Assert.True(low > 0.4f, "a hit from a double jump landed on collected ground, lowest y " + low);
+		Assert.False(gm.gamePanel.continuePanel.isActiveAndEnabled);
+	}
+
 	[Fact]
 	public void PanelStackAndBackKey()
 	{
