@@ -266,18 +266,29 @@ public class JobTests
 		Assert.True(ninja.shurikenMeter.slider.fillAmount < 1f);
 		Assert.Contains(Object.FindObjectsOfType<Shuriken>(), s => s.transform.position.x > Ninja.NinjaPosition().x);
 
+		Assert.True(PlayerMissionData.Gold > 0);
+
+		// Lanterns broken by shurikens drop the magnet, then the seeker shurikens when no magnet is due.
+		Util.Do("click GameManager InGameQuit");
+		Util.RunOf(gm, "E_Lantern1");
+		bool magnet = false, seekers = false;
+		for (int i = 0; i < 4 && !(magnet && seekers); i++)
+		{
+			Assert.True(Util.ThrowAt<MovingLantern>(), "lantern " + i + " not broken");
+			Util.RunUntil(() =>
+			{
+				magnet |= Ninja.coinMagnetOn;
+				seekers |= Ninja.heatSeekingOn;
+				return magnet && seekers;
+			}, 2f);
+		}
+		Assert.True(magnet, "no magnet from the lanterns");
+		Assert.True(seekers, "no seekers from the lanterns");
+
 		Util.Do("click GameManager PauseButton", "click GameManager InGameShowSettings", "click SettingsPanel SwipeRightSide",
 			"click SettingsPanel CloseButton", "click GameManager ResumeButton", "wait 1");
 		Assert.Equal(SwipeDetectScreen.Right, gm.ninjaInput.swipeDetector.swipeDetectScreen);
 		Assert.True(Peak("swipe up") > ground + 1.5f);
-
-		int gold = PlayerMissionData.Gold;
-		Assert.True(gold > 0);
-		Vector3 ahead = Ninja.NinjaPosition() + new Vector3(3f, 0.5f, 0f);
-		TrashMan.spawn("MagnetPickup", ahead, Quaternion.identity);
-		Assert.True(Util.RunUntil(() => Ninja.coinMagnetOn, 3f), "magnet not picked up");
-		TrashMan.spawn("SeekerPickup", Ninja.NinjaPosition() + new Vector3(3f, 0.5f, 0f), Quaternion.identity);
-		Assert.True(Util.RunUntil(() => Ninja.heatSeekingOn, 3f), "seeker not picked up");
 	}
 
 	[Fact]

@@ -70,6 +70,67 @@ public class PlayRulesTests
 		Assert.False(gm.gamePanel.continuePanel.isActiveAndEnabled);
 	}
 
+	/// <summary>
+	/// The pieces the sections place act in a run: the flyer falls to a shuriken or hurts, a cannon fires and its
+	/// ball hurts, the paper lantern breaks, the movers move and carry, the goomba turns at the stone lantern.
+	/// </summary>
+	[Fact]
+	public void LevelPiecesActInARun()
+	{
+		GameManager gm = Util.Menu();
+		Util.RunOf(gm, "E_Flying1");
+		Assert.True(Util.ThrowAt<FlyingEnemy>(), "the flyer did not fall to a shuriken");
+		Assert.Equal(1, LevelManager.SoldiersKilled);
+		Assert.True(Util.RunUntil(() => Util.Ahead<FlyingEnemy>(8f) != null, 10f));
+		Assert.True(Util.RunUntil(() => Util.Ahead<FlyingEnemy>(8f).GetComponent<Rigidbody2D>().velocity.x < 0f, 2f), "the flyer did not set off");
+		Assert.True(Util.RunUntil(() => PlayerMissionData.Health == 0, 4f), "the flyer did not hurt");
+		Util.Do("click ContinuePopup NoContinue", "click GameManager InGameQuit");
+
+		Util.RunOf(gm, "E_Cannon1");
+		Assert.True(Util.ThrowAt<Lantern>(), "the paper lantern did not break");
+		Assert.True(Util.RunUntil(() => Object.FindObjectOfType<CannonBall>() != null, 6f), "the cannon did not fire");
+		Assert.True(Util.RunUntil(() => PlayerMissionData.Health == 0, 4f), "the ball did not hurt");
+		Util.Do("click ContinuePopup NoContinue", "click GameManager InGameQuit");
+
+		Util.RunOf(gm, "M_CannonFlying1");
+		Assert.True(Util.RunUntil(() => Util.Ahead<CannonFlying>(12f) != null, 10f));
+		CannonFlying flying = Util.Ahead<CannonFlying>();
+		float from = flying.transform.position.x;
+		Assert.True(Util.RunUntil(() => Object.FindObjectOfType<CannonBall>() != null, 4f), "the flying cannon did not fire");
+		Assert.True(flying.transform.position.x < from - 1f, "the flying cannon did not fly");
+		Util.Do("click GameManager InGameQuit");
+
+		foreach (string section in new string[] { "E_Wood1", "M_WoodProp1" })
+		{
+			Util.RunOf(gm, section);
+			Assert.True(Util.RunUntil(() => Util.Ahead<MovingObject>(8f) != null && !(Util.Ahead<MovingObject>(8f) is MovingLantern), 10f));
+			MovingObject mover = Util.Ahead<MovingObject>();
+			float low = mover.transform.position.y;
+			Util.Do("swipe up", "wait 0.25", "swipe up");
+			Assert.True(Util.RunUntil(() => mover.transform.position.y > low + 0.5f, 3f), section + ": did not move");
+			// Landed on it, the ninja goes up or down with it.
+			float top = mover.GetComponent<BoxCollider2D>().size.y / 2f;
+			int riding = 0;
+			float rideFrom = 0f;
+			Assert.True(Util.RunUntil(() =>
+			{
+				float gap = Ninja.NinjaPosition().y - 0.5f - (mover.transform.position.y + top);
+				riding = gap > -0.01f && gap < 0.05f ? riding + 1 : 0;
+				rideFrom = riding == 1 ? mover.transform.position.y : rideFrom;
+				return riding >= 6 && Mathf.Abs(mover.transform.position.y - rideFrom) > 0.05f;
+			}, 2f), section + ": did not carry the ninja");
+			Util.Do("click GameManager InGameQuit");
+		}
+
+		Util.RunOf(gm, "M_Goomba2");
+		Assert.True(Util.RunUntil(() => Util.Ahead<GoombaEnemy>(9f) != null, 10f));
+		GoombaEnemy goomba = Util.Ahead<GoombaEnemy>();
+		Assert.Equal(EnemyMoveDirection.Right, goomba.moveDir);
+		Assert.True(Util.RunUntil(() => goomba.moveDir == EnemyMoveDirection.Left, 4f), "the goomba did not turn");
+		Assert.True(goomba.transform.position.x > Ninja.NinjaPosition().x);
+		Util.Do("click GameManager InGameQuit");
+	}
+
 	[Fact]
 	public void PanelStackAndBackKey()
 	{

@@ -55,6 +55,55 @@ public static class Util
 	}
 
 	/// <summary>
+	/// From the main menu, an endless run built from one section of its level groups, after the start section,
+	/// as a group hands its sections to the level builder.
+	/// </summary>
+	public static void RunOf(GameManager gm, string section)
+	{
+		MissionData mission = gm.endlessList.missions[0];
+		mission.difficultySlider = 0f;
+		List<string> drawn = new List<string>(mission.levelGroupEasy.levelList);
+		drawn.AddRange(mission.levelGroupMedium.levelList);
+		Assert.Contains(section, drawn);
+		mission.levelGroupEasy = ScriptableObject.CreateInstance<LevelGroup>();
+		mission.levelGroupEasy.levelList = new List<string> { section };
+		gm.MainMenuToShowIntro(0, mission, -1, 0);
+		Do("click FirstGameControlsPanel CloseButton", "click GamePanel StartPlayingButton");
+	}
+
+	/// <summary>
+	/// The nearest live T ahead of the ninja within the distance, or null.
+	/// </summary>
+	public static T Ahead<T>(float within = 30f) where T : Component
+	{
+		float x = Ninja.NinjaPosition().x;
+		T near = null;
+		foreach (T item in UnityEngine.Object.FindObjectsOfType<T>())
+		{
+			float dx = item.transform.position.x - x;
+			if (dx > 0f && dx < within && (near == null || item.transform.position.x < near.transform.position.x))
+			{
+				near = item;
+			}
+		}
+		return near;
+	}
+
+	/// <summary>
+	/// Waits for a T close ahead, throws a shuriken at it; true if it was broken.
+	/// </summary>
+	public static bool ThrowAt<T>() where T : Component
+	{
+		if (!RunUntil(() => Ahead<T>(3.5f) != null, 10f))
+		{
+			return false;
+		}
+		T target = Ahead<T>();
+		Do("swipe right");
+		return RunUntil(() => !target.gameObject.activeInHierarchy, 2f);
+	}
+
+	/// <summary>
 	/// Typed commands as the host reads them; returns what the host printed.
 	/// </summary>
 	public static string Do(params string[] lines)
