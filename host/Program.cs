@@ -303,7 +303,7 @@ public static class Program
 				Vector3 p = item.transform.position;
 				if (p.x > ninja.x - 1f && p.x < right + 2f && !(item is Ground || item is SpawnGround || item is ContinueSpawn || item.GetComponent<GoldPickup>() != null))
 				{
-					sb.Append(string.Format(CultureInfo.InvariantCulture, " {0} {1:+0.0;-0.0} (y {2:0.0})", item.name, p.x - ninja.x, p.y));
+					sb.Append(string.Format(CultureInfo.InvariantCulture, " {0} {1:+0.0;-0.0;+0.0} (y {2:0.0})", item.name, p.x - ninja.x, p.y));
 				}
 			}
 			sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  ninja y {0:0.0}{1}{2}", ninja.y, Ninja.coinMagnetOn ? " magnet" : string.Empty, Ninja.heatSeekingOn ? " seekers" : string.Empty));

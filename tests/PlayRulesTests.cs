@@ -72,7 +72,8 @@ public class PlayRulesTests
 
 	/// <summary>
 	/// The pieces the sections place act in a run: the flyer falls to a shuriken or hurts, a cannon fires and its
-	/// ball hurts, the paper lantern breaks, the movers move and carry, the goomba turns at the stone lantern.
+	/// ball hurts, the paper lantern breaks, the movers move and carry, the goomba turns at the stone lantern, also
+	/// as a copy the pool hands out again.
 	/// </summary>
 	[Fact]
 	public void LevelPiecesActInARun()
@@ -128,6 +129,18 @@ public class PlayRulesTests
 		Assert.Equal(EnemyMoveDirection.Right, goomba.moveDir);
 		Assert.True(Util.RunUntil(() => goomba.moveDir == EnemyMoveDirection.Left, 4f), "the goomba did not turn");
 		Assert.True(goomba.transform.position.x > Ninja.NinjaPosition().x);
+		// Shot, its copy goes back to the pool, which hands it out again to a later section: there it stands
+		// until the ninja comes near, then walks up to its lantern and turns.
+		Assert.True(Util.ThrowAt<GoombaEnemy>(), "the goomba did not fall to a shuriken");
+		while (!goomba.gameObject.activeInHierarchy || Util.Ahead<GoombaEnemy>(1000f) != goomba)
+		{
+			Assert.True(Util.ThrowAt<GoombaEnemy>(), "a goomba did not fall to a shuriken");
+		}
+		float placed = goomba.transform.position.x;
+		Assert.Equal(EnemyMoveDirection.Right, goomba.moveDir);
+		Assert.True(Util.RunUntil(() => goomba.transform.position.x != placed, 10f), "the goomba handed out again did not walk");
+		Assert.True(placed - Ninja.NinjaPosition().x < 9f, "the goomba handed out again moved before the ninja came");
+		Assert.True(Util.RunUntil(() => goomba.moveDir == EnemyMoveDirection.Left, 4f), "the goomba handed out again did not turn");
 		Util.Do("click GameManager InGameQuit");
 	}
 

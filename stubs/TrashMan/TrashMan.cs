@@ -110,7 +110,7 @@ public class TrashMan : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Deactivates a pooled object back into its pool; an object of no pool is destroyed.
+	/// Deactivates a pooled object back into its pool, a dynamic body at rest; an object of no pool is destroyed.
 	/// </summary>
 	public static void despawn(GameObject go)
 	{
@@ -130,6 +130,11 @@ public class TrashMan : MonoBehaviour
 		}
 		go.SetActive(false);
 		go.transform.parent = null;
+		Rigidbody2D body = go.GetComponent<Rigidbody2D>();
+		if (body != null && !body.isKinematic)
+		{
+			body.velocity = Vector2.zero;
+		}
 		bin.m_free.Add(go);
 	}
 }
