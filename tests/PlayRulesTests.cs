@@ -131,11 +131,11 @@ public class PlayRulesTests
 		Assert.True(goomba.transform.position.x > Ninja.NinjaPosition().x);
 		// Shot, its copy goes back to the pool, which hands it out again to a later section: there it stands
 		// until the ninja comes near, then walks up to its lantern and turns.
-		Assert.True(Util.ThrowAt<GoombaEnemy>(), "the goomba did not fall to a shuriken");
-		while (!goomba.gameObject.activeInHierarchy || Util.Ahead<GoombaEnemy>(1000f) != goomba)
+		do
 		{
 			Assert.True(Util.ThrowAt<GoombaEnemy>(), "a goomba did not fall to a shuriken");
 		}
+		while (!goomba.gameObject.activeInHierarchy || Util.Ahead<GoombaEnemy>(1000f) != goomba);
 		float placed = goomba.transform.position.x;
 		Assert.Equal(EnemyMoveDirection.Right, goomba.moveDir);
 		Assert.True(Util.RunUntil(() => goomba.transform.position.x != placed, 10f), "the goomba handed out again did not walk");
