@@ -7,11 +7,14 @@ public class BreakableBridge : LevelItem {
 	public Rigidbody2D[] bridgePieces;
     public BoxCollider2D boxCollider;
     Vector2[] bridgePiecesStartPos;
+    Quaternion[] bridgePiecesStartRot;
 
     void Awake() {
         bridgePiecesStartPos = new Vector2[bridgePieces.Length];
+        bridgePiecesStartRot = new Quaternion[bridgePieces.Length];
         for (int i = 0; i < bridgePieces.Length; i++) {
             bridgePiecesStartPos[i] = bridgePieces[i].transform.localPosition;
+            bridgePiecesStartRot[i] = bridgePieces[i].transform.localRotation;
         }
     }
 	
@@ -20,6 +23,8 @@ public class BreakableBridge : LevelItem {
 
         for (int i = 0; i < bridgePieces.Length; i++) {
             bridgePieces[i].transform.localPosition = bridgePiecesStartPos[i];
+            bridgePieces[i].transform.localRotation = bridgePiecesStartRot[i];
+            bridgePieces[i].velocity = Vector2.zero;
             bridgePieces[i].isKinematic = true;
         }
 

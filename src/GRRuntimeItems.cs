@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Upgrade level plus the price of the next step, kept in a GRRuntimeInt and saved as one int.
@@ -176,9 +177,14 @@ public struct ActiveMissionData
         }
         else
         {
-            // Parsed with the current culture; the saved text comes from DateTime.ToString in
-            // Save.
-            MissionAvailableTime = Convert.ToDateTime(mTime);
+            // Save writes the round-trip format, which reads the same in every culture; an older
+            // save's text is in the current culture or, if the culture changed, the invariant one.
+            DateTime time;
+            if (!DateTime.TryParseExact(mTime, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out time) && !DateTime.TryParse(mTime, out time))
+            {
+                time = Convert.ToDateTime(mTime, CultureInfo.InvariantCulture);
+            }
+            MissionAvailableTime = time;
         }
     }
 
@@ -197,9 +203,8 @@ public struct ActiveMissionData
     public void Save(SaveFile saveFile)
     {
         saveFile.SetInt(m_saveKey+"_index", MissionIndex);
-        // Written with the current culture's format, so reading needs the same culture to parse it
-        // back.
-        saveFile.SetString(m_saveKey+"_time", MissionAvailableTime.ToString());
+        // Written in the round-trip format, so a change of the device's culture still reads it back.
+        saveFile.SetString(m_saveKey+"_time", MissionAvailableTime.ToString("o"));
     }
 }
 
@@ -223,7 +228,13 @@ public struct ChestData
         }
         else
         {
-            ChestAvailableTime = Convert.ToDateTime(cTime);
+            // Read as in ActiveMissionData.
+            DateTime time;
+            if (!DateTime.TryParseExact(cTime, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out time) && !DateTime.TryParse(cTime, out time))
+            {
+                time = Convert.ToDateTime(cTime, CultureInfo.InvariantCulture);
+            }
+            ChestAvailableTime = time;
         }
         
         // A missing timer flag reads as off and a missing wait time as 0 minutes.
@@ -259,7 +270,7 @@ public struct ChestData
 
     public void Save(SaveFile saveFile)
     {
-        saveFile.SetString(m_saveKey+"_time", ChestAvailableTime.ToString());
+        saveFile.SetString(m_saveKey+"_time", ChestAvailableTime.ToString("o"));
         saveFile.SetInt(m_saveKey+"_type", (int)ChestType);
         saveFile.SetInt(m_saveKey+"_waitTime", WaitTimeInMinutes);
         saveFile.SetInt(m_saveKey+"_timerOn", (TimerOn) ? 1 : 0); 

@@ -912,8 +912,7 @@ public class GameManager : MonoBehaviour
 	
 	/// <summary>
 	/// Cost is 1 gem per started 5 minutes of remaining time. E.g. 12 minutes gives ceil(2.4) = 3
-	/// gems. With no timer running, the full wait time is used. An expired timer gives 0 or a
-	/// negative cost.
+	/// gems. With no timer running, the full wait time is used. An expired timer gives 0.
 	/// </summary>
 	public static int GetChestOpenCost(int chestIndex)
 	{
@@ -925,7 +924,7 @@ public class GameManager : MonoBehaviour
 		if(data.TimerOn)
 		{
 			TimeSpan timeRemaining = data.ChestAvailableTime.Subtract (DateTime.Now);
-			minutesRemaining = (float)timeRemaining.TotalMinutes;
+			minutesRemaining = Mathf.Max(0f, (float)timeRemaining.TotalMinutes);
 		}
 		else 
 		{

@@ -23,7 +23,7 @@ public class LevelItem : MonoBehaviour {
     }
 
 	public void PlayBreakEffect(GameObject effectPrefab) {
-		GameObject breakEffectObj = TrashMan.spawn(effectPrefab, transform.position, new Quaternion());
+		GameObject breakEffectObj = TrashMan.spawn(effectPrefab, transform.position, Quaternion.identity);
 
 		BreakEffect breakEffect = breakEffectObj.GetComponent<BreakEffect>();
 		if (breakEffect != null) {
@@ -41,7 +41,10 @@ public class LevelItem : MonoBehaviour {
 
     public virtual void OnDespawn() {
         for (int i = levelItemChildren.Count - 1; i >= 0; i--) {
-            levelItemChildren[i].gameObject.transform.parent = null;
+            // A child despawned before may have been spawned again under another parent.
+            if (levelItemChildren[i].transform.parent == transform) {
+                levelItemChildren[i].gameObject.transform.parent = null;
+            }
         }
 
         levelItemChildren.Clear();

@@ -20,7 +20,9 @@ public class MissionList : ScriptableObject {
 
         if (localIndex >= missions.Count) {
             localIndex %= missions.Count;
-            localIndex += 200;
+            if (missions.Count > 200) {
+                localIndex += 200;
+            }
         }
 
         return localIndex;

@@ -436,7 +436,10 @@ public class Ninja : MonoBehaviour
         }
 
         if (blockInput)
+        {
             NinjaInput.inputState = NinjaInputState.NONE;
+            m_thisInputState = NinjaInputState.NONE;
+        }
 
         if (!NinjaInput.IsInputAttacking())
         {
@@ -565,11 +568,10 @@ public class Ninja : MonoBehaviour
 
         if (coinMagnetOn)
         {
-            // The return count is ignored; the array is scanned whole, so entries from earlier
-            // steps can also be pulled.
-            Physics2D.OverlapCircleNonAlloc(m_Rigidbody2D.position, 100f, coinColliders, coinLayer.value);
+            // Only the entries this step found are pulled.
+            int coinCount = Physics2D.OverlapCircleNonAlloc(m_Rigidbody2D.position, 100f, coinColliders, coinLayer.value);
            
-            for (int i = 0; i < coinColliders.Length; i++)
+            for (int i = 0; i < coinCount; i++)
             {
                 if (coinColliders[i] != null)
                 {
@@ -603,7 +605,7 @@ public class Ninja : MonoBehaviour
 
             if (headSeekingTimer <= 0)
             {
-                StopPowerUpLoop(false);
+                MusicManager.PlayInGameMusic();
                 heatSeekingOn = false;
             }
         }
@@ -1071,9 +1073,8 @@ public class Ninja : MonoBehaviour
             if (powerupLoopCount == 0)
             {
                 powerupLoopSound.Play();
+                powerupLoopCount++;
             }
-
-            powerupLoopCount++;
         } else
         {
             MusicManager.PlayFastInGameMusic();
@@ -1098,7 +1099,10 @@ public class Ninja : MonoBehaviour
             powerupLoopCount = 0;
             powerupLoopSound.Stop();
 
-            MusicManager.PlayInGameMusic();
+            if (now || !heatSeekingOn)
+            {
+                MusicManager.PlayInGameMusic();
+            }
         }
     }
 

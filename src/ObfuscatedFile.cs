@@ -114,10 +114,6 @@ public class ObfuscatedFile : SaveFile
         {
             return;
         }
-        // Cleared before writing, so if the write throws the data is not written again until
-        // another change.
-        _dirty = false;
-        
         // Open a stream to write to
         using (BinaryWriter fStream = new BinaryWriter(new FileStream(_tempPath, FileMode.Create, FileAccess.Write)))
         {
@@ -156,16 +152,11 @@ public class ObfuscatedFile : SaveFile
         var tempInfo = new FileInfo(_tempPath);
         if (tempInfo.Exists == true)
         {
-            var saveFileInfo = new FileInfo(_filePath);
-            if (saveFileInfo.Exists == true)
-            {
-                // If actual save file exists, delete it
-                saveFileInfo.Delete();
-            }
-
-            // Move our temp save to overwrite it
-            tempInfo.MoveTo(_filePath);
+            // Move our temp save over it in one step, so a save file is always there
+            tempInfo.MoveTo(_filePath, true);
         }
+        // Cleared once written, so a write that throws is tried again at the next Save.
+        _dirty = false;
     }
 
     public override string GetString(string key, string returnDefault = null)

@@ -7,9 +7,8 @@ public class PlatformSpecific : MonoBehaviour {
 
 	void Awake ()
 	{
-        // Only the android flag is checked, so the object is destroyed when it is false, whatever
-        // the iOS flag says.
-        if (!android)
+        // The flag of the platform the game runs on decides.
+        if (Application.platform == RuntimePlatform.IPhonePlayer ? !iOS : !android)
         {
             Destroy(gameObject);
         }

@@ -30,8 +30,7 @@ public class PlayerMissionData : MonoBehaviour
 
     public static void CollectGold(int count)
     {
-        // Adds one per call; count is ignored.
-        gameGoldCount.Value++;
+        gameGoldCount.Value += count;
     }
 
     public static void PlayerDamaged(bool instantKill)

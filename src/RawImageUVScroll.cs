@@ -10,12 +10,14 @@ public class RawImageUVScroll : MonoBehaviour
 	Vector2 uvOffset = Vector2.zero;
 
 	/// <summary>
-	/// Scrolls using unscaled time, so it keeps moving while the game is paused. Only y wraps; x
-	/// grows without bound.
+	/// Scrolls using unscaled time, so it keeps moving while the game is paused. The offset wraps
+	/// at 1 so it keeps its precision.
 	/// </summary>
 	void LateUpdate()
     {
 		uvOffset += (uvAnimationRate * Time.unscaledDeltaTime);
+		uvOffset.x %= 1f;
+		uvOffset.y %= 1f;
 
         if (rawImage.enabled)
         {

@@ -45,10 +45,10 @@ public class WinUpgradePanelBackground : MonoBehaviour {
 
             SoundEffects.PlaySoundFX(SoundEffects.soundList.lightning);
         }
-        else
+        else if (showingLightning)
         {
-            // holdFlashFor counts down only on frames where no state change happens, while
-            // nextFlashIn counts down every frame.
+            // holdFlashFor counts down only while the flash shows, while nextFlashIn counts down
+            // every frame.
             holdFlashFor -= Time.unscaledDeltaTime;
         }
         nextFlashIn -= Time.unscaledDeltaTime;

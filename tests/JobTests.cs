@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using GooglePlayGames;
 using Kernys.Bson;
 using UnityEngine;
@@ -162,6 +164,26 @@ public class JobTests
 			gm.GameOverWon();
 			Assert.True(Util.RunUntil(() => gm.winPanel.gameObject.activeSelf && gm.winPanel.levelUpButton.activeSelf, 10f));
 			Assert.Equal(10, PlayerStats.PlayerGems);
+			// The lightning behind the win panel holds each flash 0.2 to 0.5 seconds.
+			WinUpgradePanelBackground sky = gm.winPanel.GetComponentInChildren<WinUpgradePanelBackground>();
+			Assert.True(Util.RunUntil(() => sky.image.sprite == sky.backgroundTexture, 1f));
+			int flashes = 0;
+			int frames = 0;
+			for (int i = 0; i < 900; i++)
+			{
+				EngineHost.Frame(Program.FRAME);
+				if (sky.image.sprite != sky.backgroundTexture)
+				{
+					frames++;
+				}
+				else if (frames > 0)
+				{
+					Assert.True(frames * Program.FRAME >= 0.19f, "a flash lasted " + frames + " frames");
+					flashes++;
+					frames = 0;
+				}
+			}
+			Assert.True(flashes > 0);
 			Util.Do("click GameManager WinPanelToLevelUp");
 			Assert.Equal("LevelUpPanel", Util.Top());
 			Assert.Equal("1", gm.levelUpPanel.levelUpNumberText.text);
@@ -449,6 +471,19 @@ public class JobTests
 	public void SettingsAndSignIn()
 	{
 		string folder = Util.NewFolder();
+		// On iOS the Android-only sign-in button goes and the iOS-only restore button stays.
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		try
+		{
+			GameManager ios = Util.Launch();
+			Assert.Null(ios.settingsPanel.transform.Find("GooglePlayButton"));
+			Assert.NotNull(ios.storePanel.transform.Find("RestorePurchasesButton"));
+		}
+		finally
+		{
+			Application.platform = RuntimePlatform.Android;
+		}
+
 		GameManager gm = Util.Menu(folder);
 		Assert.False(SocialManager.IsSignedIn());
 		Util.Do("click GameManager MainMenuToSettings", "click SettingsPanel SwipeRightSide", "click SettingsPanel ToggleMusic",
@@ -543,10 +578,23 @@ public class JobTests
 		PlayerStats.StartChestTimer(1);
 		ShurikenManager.UnlockNewShuriken(3);
 		ShurikenManager.SetCurrentShuriken(ShurikenManager.GetShuriken(3));
-		Util.Do("click GameManager MainMenuToUpgrade", "click UpgradePanel IncrementSlideLevel", "quit");
-		int gold = PlayerStats.PlayerGold;
-
-		gm = Util.Launch(folder);
+		int gold;
+		// Saved in one culture, loaded after the device's culture changed.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Util.Do("click GameManager MainMenuToUpgrade", "click UpgradePanel IncrementSlideLevel", "quit");
+			gold = PlayerStats.PlayerGold;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			// A new start keeps nothing of the last one in memory.
+			Util.Stats();
+			gm = Util.Launch(folder);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.Equal(gold, PlayerStats.PlayerGold);
 		Assert.Equal(7, PlayerStats.PlayerGems);
 		Assert.Equal(60, PlayerStats.ExperiencePoints);
@@ -555,6 +603,7 @@ public class JobTests
 		Assert.InRange((PlayerStats.GetActiveMissionData(2).MissionAvailableTime - DateTime.Now).TotalMinutes, 19, 20);
 		Assert.Equal(ChestAwardType.CHEST_LEVEL_2, PlayerStats.GetChestData(1).ChestType);
 		Assert.True(PlayerStats.GetChestData(1).TimerOn);
+		Assert.InRange((PlayerStats.GetChestData(1).ChestAvailableTime - DateTime.Now).TotalMinutes, 29, 30);
 		Assert.Contains(3, PlayerStats.GetUnlockedShurikens());
 		Assert.Equal(3, ShurikenManager.GetShuriken().id);
 		Assert.False(gm.playTutorial);
@@ -584,6 +633,30 @@ public class JobTests
 		Assert.Equal(parent.GetInstanceID(), copy.parentInstanceID);
 		Assert.Equal(4, copy.GetComponent<SpriteRenderer>().sortingOrder);
 		Assert.Equal(7, copy.transform.Find("Glow").GetComponent<SpriteRenderer>().sortingOrder);
+
+		// A child despawned on its own and spawned again under another parent stays there when its
+		// first parent is despawned.
+		Util.Launch();
+		LevelItem first = Spawn("Platform3", 1, -1, null);
+		LevelItem second = Spawn("Platform3", 2, -1, null);
+		LevelItem coin = Spawn("Gold", 3, 1, first);
+		Assert.Same(first.transform, coin.transform.parent);
+		LevelItem.Despawn(coin);
+		Assert.Same(coin, Spawn("Gold", 3, 2, second));
+		LevelItem.Despawn(first);
+		Assert.Same(second.transform, coin.transform.parent);
+	}
+
+	/// <summary>
+	/// A pooled item as a section places it, under its parent if it names one.
+	/// </summary>
+	static LevelItem Spawn(string prefab, int id, int parentId, LevelItem parent)
+	{
+		LevelItem item = TrashMan.spawn(prefab, Vector3.zero, Quaternion.identity).GetComponent<LevelItem>();
+		item.instanceID = id;
+		item.parentInstanceID = parentId;
+		item.OnSpawn(new List<LevelItem> { parent ?? item });
+		return item;
 	}
 
 	static LevelItem Item(string name, int order, int glowOrder)

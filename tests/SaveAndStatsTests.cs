@@ -99,8 +99,12 @@ public class SaveAndStatsTests
 		file.SetString("chest4_time", DateTime.Now.AddMinutes(12).ToString());
 		file.SetInt("chest4_timerOn", 1);
 		file.SetInt("chest4_type", (int)ChestAwardType.CHEST_LEVEL_2);
+		file.SetString("chest3_time", DateTime.Now.AddMinutes(-10).ToString());
+		file.SetInt("chest3_timerOn", 1);
+		file.SetInt("chest3_type", (int)ChestAwardType.CHEST_LEVEL_1);
 		PlayerStats.Init(file);
 		Assert.Equal(3, GameManager.GetChestOpenCost(3));
+		Assert.Equal(0, GameManager.GetChestOpenCost(2));
 		Assert.True(ChestManager.ChestSlotAvailable());
 
 		PlayerStats.UpdateChestData(0, ChestAwardType.CHEST_TUTORIAL, false);
@@ -211,5 +215,12 @@ public class SaveAndStatsTests
 		{
 			Assert.InRange(list.GetMissionAtIndex(i), 200, n - 1);
 		}
+
+		// A list of 200 missions or fewer starts over from its first.
+		MissionList small = ScriptableObject.CreateInstance<MissionList>();
+		small.missions = list.missions.GetRange(0, 3);
+		System.Threading.Tasks.Task<int> index = System.Threading.Tasks.Task.Run(() => small.GetMissionAtIndex(7));
+		Assert.True(index.Wait(2000), "the index never came back");
+		Assert.Equal(1, index.Result);
 	}
 }

@@ -6,8 +6,17 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
+	public enum RuntimePlatform
+	{
+		IPhonePlayer = 8,
+		Android = 11
+	}
+
 	public static class Application
 	{
+		/// <summary>The platform the game runs on: Android here; a test may set it (not settable in the engine itself).</summary>
+		public static RuntimePlatform platform = RuntimePlatform.Android;
+
 		static string s_persistentDataPath;
 
 		/// <summary>The save folder; the host sets it (not settable in the engine itself).</summary>
