@@ -39,7 +39,7 @@ public class ShurikenMeter : MonoBehaviour
 		m_currentChargeTime = m_fullChargeTime;
 		// E.g. 5 stars over 5 seconds makes each star cost 1 second of charge, and one star
 		// refills per second.
-		m_chargePerStar = m_fullChargeTime/((float)m_maxFireCount);
+		m_chargePerStar = m_fullChargeTime/m_maxFireCount;
 	}
 	
 	public bool Fire()
@@ -81,7 +81,7 @@ public class ShurikenMeter : MonoBehaviour
 		int roundedTime = Mathf.FloorToInt(m_currentChargeTime/m_chargePerStar);
 		if (m_lastRoundedTime != roundedTime)
 		{
-			float newFill = (((float)roundedTime)*m_chargePerStar)/m_fullChargeTime;
+			float newFill = (roundedTime*m_chargePerStar)/m_fullChargeTime;
 			slider.fillAmount = newFill;
 		}
 		

@@ -25,7 +25,7 @@ public class SlideMeter : MonoBehaviour
 		}
 		// Full charge in seconds is level plus one, so level 0 holds 1 second and tutorial mode
 		// holds 11.
-		m_fullChargeTime = (float)(level+1);
+		m_fullChargeTime = level+1;
 		
 		m_isSliding = false;
 		slider.fillAmount=1.0f;
