@@ -353,8 +353,6 @@ public class Ninja : MonoBehaviour
     public void SetStartPosition()
     {
         Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height, 0));
-        Vector3 test = startingPosition;
-        test.y = pos.y + 0.14f;
         startingPosition.y = pos.y + 0.14f;
         
     }

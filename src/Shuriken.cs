@@ -110,17 +110,15 @@ public class Shuriken : MonoBehaviour
 				// Retargets on each physics step. With no target, the last velocity is kept.
 				m_heatTarget = FindClosestTarget ();
 				if (m_heatTarget != null) {
-					var thisSpeed = speed;
 					var anotherTransform = m_heatTarget.transform.position-transform.position;
-					rigidbody2d.velocity = thisSpeed * anotherTransform.normalized;
+					rigidbody2d.velocity = speed * anotherTransform.normalized;
 				}
 			}
 		}
 	}
 
 	GameObject FindClosestTarget() {
-		GameObject result = FindClosestTargetWithLayer (heatSeekingStuff);
-		return result;
+		return FindClosestTargetWithLayer (heatSeekingStuff);
 	}
 	
 	GameObject FindClosestTargetWithLayer(LayerMask layermask) {
