@@ -573,17 +573,17 @@ public class Ninja : MonoBehaviour
             {
                 if (coinColliders[i] != null)
                 {
-                    Rigidbody2D col = coinColliders[i].gameObject.GetComponent<Rigidbody2D>();
+                    Rigidbody2D coinBody = coinColliders[i].gameObject.GetComponent<Rigidbody2D>();
 
-                    if (col == null)
+                    if (coinBody == null)
                         continue;
 
-                    Vector2 vec = (m_Rigidbody2D.position - col.position).normalized;
+                    Vector2 vec = (m_Rigidbody2D.position - coinBody.position).normalized;
                     // Doubled vertical pull so coins rise toward the player faster than they close
                     // horizontally.
                     vec.y *= 2;
  
-                    col.AddForce(vec * coinMagnetForce);
+                    coinBody.AddForce(vec * coinMagnetForce);
                 }
             }
 

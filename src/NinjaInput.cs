@@ -14,7 +14,7 @@ public class NinjaInput : MonoBehaviour
 	public static bool attackPressed;
 	
 	static int swipeTouchID = -1; // the id of the touch used for swiping
-	static int attackInput = -1; // used to store the id of the touch to track the button state
+	static int attackTouchID = -1; // used to store the id of the touch to track the button state
 	
 	SwipeDetectScreen swipeDetectScreen;
 	private static NinjaInput _instance;
@@ -79,13 +79,13 @@ public class NinjaInput : MonoBehaviour
 					if(!attackPressed && touch.phase == TouchPhase.Began)
 					{
 						attackPressed = true;
-						attackInput = touch.fingerId;
+						attackTouchID = touch.fingerId;
 						// Starting an attack clears any pending jump or slide.
 						inputState = NinjaInputState.NONE;
 					}
 					else
 					{
-						if( touch.fingerId == attackInput)
+						if( touch.fingerId == attackTouchID)
 						{
 							if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 							{

@@ -110,8 +110,8 @@ public class Shuriken : MonoBehaviour
 				// Retargets on each physics step. With no target, the last velocity is kept.
 				m_heatTarget = FindClosestTarget ();
 				if (m_heatTarget != null) {
-					var anotherTransform = m_heatTarget.transform.position-transform.position;
-					rigidbody2d.velocity = speed * anotherTransform.normalized;
+					var toTarget = m_heatTarget.transform.position-transform.position;
+					rigidbody2d.velocity = speed * toTarget.normalized;
 				}
 			}
 		}

@@ -14,7 +14,7 @@ public class ShurikenMeter : MonoBehaviour
 	float m_chargePerStar;
 	float m_currentChargeTime = 5.0f;
 	float m_fullChargeTime = 5.0f;
-	int m_lastRoundedTime = -1;
+	int m_lastChargedStars = -1;
 	
 	public bool IsFiring()
 	{
@@ -78,14 +78,14 @@ public class ShurikenMeter : MonoBehaviour
 		
 		// The bar moves in whole-star steps; 3.7 seconds at 1 second per star shows 3 stars, a
 		// fill of 0.6.
-		int roundedTime = Mathf.FloorToInt(m_currentChargeTime/m_chargePerStar);
-		if (m_lastRoundedTime != roundedTime)
+		int chargedStars = Mathf.FloorToInt(m_currentChargeTime/m_chargePerStar);
+		if (m_lastChargedStars != chargedStars)
 		{
-			float newFill = (roundedTime*m_chargePerStar)/m_fullChargeTime;
+			float newFill = (chargedStars*m_chargePerStar)/m_fullChargeTime;
 			slider.fillAmount = newFill;
 		}
 		
-		m_lastRoundedTime = roundedTime;
+		m_lastChargedStars = chargedStars;
 		
 	}
 }
