@@ -166,8 +166,8 @@ public class Ninja : MonoBehaviour
     public SpriteRenderer ninjaSprite;
     public AudioSource powerupLoopSound;
     /// <summary>
-    /// Counts active magnet pickups so the loop sound starts only on the first and stops when the
-    /// count falls back to zero.
+    /// 1 while the magnet loop sound plays, else 0; a magnet taken while one is active does not
+    /// raise it, so the sound stops on the first StopPowerUpLoop.
     /// </summary>
     int powerupLoopCount;
     public AudioSource slideSoundLoop;
@@ -737,8 +737,8 @@ public class Ninja : MonoBehaviour
             {
                 SetState(NinjaState.QuickDown);
 
-                // A dive started right after another air action resets the double jump, so it can
-                // still be used after diving.
+                // SetState has just set diveTime to 0, so this always holds: every dive resets the
+                // double jump, which can still be used after diving.
                 if (diveTime < DIVE_TIME_MIN)
                 {
                     m_usedDoubleJump = false;
