@@ -694,10 +694,10 @@ public class GameManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The completedMissionIndex parameter is ignored; experience comes from the mission at the
+	/// The buttonIndex parameter is ignored; experience comes from the mission at the
 	/// static missionIndex. Returns true only if the level rose.
 	/// </summary>
-	public static bool IncrementExperience(int completedMissionIndex, MissionList missionList)
+	public static bool IncrementExperience(int buttonIndex, MissionList missionList)
 	{
 		int oldLevel = PlayerStats.GetExperienceLevel();
 		PlayerStats.ExperiencePointsIncrement((int)missionList.missions[missionList.GetMissionAtIndex(missionIndex)].experience);
@@ -714,9 +714,9 @@ public class GameManager : MonoBehaviour
 	/// The slot's next mission becomes the new CurrentMission. It unlocks at the local time now
 	/// plus that mission's unlockTimeMinutes, e.g. 30 gives now + 30 min.
 	/// </summary>
-	private static void IncrementMissionData(int completedMissionIndex, MissionList missionList)
+	private static void IncrementMissionData(int buttonIndex, MissionList missionList)
 	{
-		ActiveMissionData activeMissionData = PlayerStats.GetActiveMissionData(completedMissionIndex);
+		ActiveMissionData activeMissionData = PlayerStats.GetActiveMissionData(buttonIndex);
 
 		PlayerStats.CurrentMission += 1;
 		activeMissionData.MissionIndex = PlayerStats.CurrentMission;
@@ -724,7 +724,7 @@ public class GameManager : MonoBehaviour
 		DateTime currentTime = DateTime.Now;
 		activeMissionData.MissionAvailableTime = currentTime.AddMinutes(missionList.missions[missionList.GetMissionAtIndex(PlayerStats.CurrentMission)].unlockTimeMinutes);
 		
-		PlayerStats.UpdateActiveMissionData(completedMissionIndex, 
+		PlayerStats.UpdateActiveMissionData(buttonIndex, 
 			activeMissionData.MissionIndex, 
 			activeMissionData.MissionAvailableTime);
 	}
@@ -932,8 +932,8 @@ public class GameManager : MonoBehaviour
 		}
 		
 		// every 5 minutes costs 1 gem
-		int gems = 5;
-		float gemTime = minutesRemaining / gems;
+		int minutesPerGem = 5;
+		float gemTime = minutesRemaining / minutesPerGem;
 		cost = Mathf.CeilToInt(gemTime);
 		
 		return cost;
