@@ -917,7 +917,6 @@ public class GameManager : MonoBehaviour
 	public static int GetChestOpenCost(int chestIndex)
 	{
 		ChestData data = PlayerStats.GetChestData(chestIndex);
-		int cost = 0;
 		
 		// calculate minutes remaining
 		float minutesRemaining = 0;
@@ -934,9 +933,8 @@ public class GameManager : MonoBehaviour
 		// every 5 minutes costs 1 gem
 		int minutesPerGem = 5;
 		float gemTime = minutesRemaining / minutesPerGem;
-		cost = Mathf.CeilToInt(gemTime);
 		
-		return cost;
+		return Mathf.CeilToInt(gemTime);
 	}
 	
 	// Gems needed for purchase in open chest, hideinfoonexit is for when it's synced with an infopanel
