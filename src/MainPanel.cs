@@ -78,7 +78,7 @@ public class MainPanel : UIPanel {
 		int normMax = max - min;
 		// Guards against division by zero when a level has no XP span.
 		if (normMax > 0){
-			experienceSlider.fillAmount = (float)normMin / (float)normMax;
+			experienceSlider.fillAmount = (float)normMin / normMax;
 		}
 		else {
 			experienceSlider.fillAmount = 0;
