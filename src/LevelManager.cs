@@ -516,7 +516,7 @@ public class LevelManager : MonoBehaviour
 
         // Draws 0 to 99, so a difficultySlider of 0.3 makes about 30% of sections medium.
         int picker = SeededRandom(0, 100);
-        float chance = (float)picker / 100.0f;
+        float chance = picker / 100.0f;
 
         if (chance < instance.m_missionData.difficultySlider)
         {
@@ -573,7 +573,7 @@ public class LevelManager : MonoBehaviour
         // This draw always happens, even for fixed or very-easy sections, so the random sequence
         // stays in step.
         int picker = SeededRandom(0, 100);
-        float chance = (float)picker / 100.0f;
+        float chance = picker / 100.0f;
 
         if (chance < instance.m_missionData.difficultySlider)
         {
