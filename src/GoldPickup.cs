@@ -42,7 +42,7 @@ public class GoldPickup : MonoBehaviour {
         GameObject go = other.gameObject;
         // The pickup reacts only to objects on layer 14. Its effect is applied before despawning,
         // since despawn returns this object to the pool.
-        if (go.layer == 14)
+        if (go.layer == (int)GameLayer.NinjaTrigger)
         {
             PlayerMissionData.CollectGold(1);
             PlayPickupEffect();

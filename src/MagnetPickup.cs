@@ -41,7 +41,7 @@ public class MagnetPickup : MonoBehaviour {
         GameObject go = other.gameObject;
         // The pickup reacts only to objects on layer 14. The magnet is switched on before the
         // pickup is despawned back to the pool.
-        if (go.layer == 14)
+        if (go.layer == (int)GameLayer.NinjaTrigger)
         {
             Ninja.SetCoinMagenetOn();
 
