@@ -39,10 +39,9 @@ public class GoldPickup : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        GameObject go = other.gameObject;
         // The pickup reacts only to objects on layer 14. Its effect is applied before despawning,
         // since despawn returns this object to the pool.
-        if (go.layer == (int)GameLayer.NinjaTrigger)
+        if (other.gameObject.layer == (int)GameLayer.NinjaTrigger)
         {
             PlayerMissionData.CollectGold(1);
             PlayPickupEffect();

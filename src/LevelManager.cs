@@ -386,8 +386,7 @@ public class LevelManager : MonoBehaviour
         {
             // Precalculate the end sequence width
             BSONObject end = SimpleBSON.Load(winSectionStartData);
-            float w = (float)end["width"].doubleValue;
-            m_endSequenceWidth = w;
+            m_endSequenceWidth = (float)end["width"].doubleValue;
 
             // Pre-calculate the infiltration distance goal
             InitRandom(restoreRandomSeed);
@@ -540,9 +539,7 @@ public class LevelManager : MonoBehaviour
                          : sectionDataMedium[SeededRandom(0, sectionDataMedium.Length)]);
         }
 
-        float w = (float)section["width"].doubleValue;
-
-        return w;
+        return (float)section["width"].doubleValue;
     }
 
     /// <summary>
@@ -927,8 +924,7 @@ public class LevelManager : MonoBehaviour
 
     private static int SeededRandom(int min, int max)
     {
-        int r = seededRandom.Next(min, max);
-        return r;
+        return seededRandom.Next(min, max);
     }
 
     public static int GetTravelDistance()

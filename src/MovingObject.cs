@@ -71,10 +71,9 @@ public class MovingObject : LevelItem
 		pingPongLoop = obj["looptype"].int32Value == 0 ? false : true;
 		duration = (float)obj["duration"].doubleValue;
 		delay = (float)obj["delay"].doubleValue;
-		BoxCollider2D collider2D = startTrigger;
-		Vector2 v = collider2D.size;
+		Vector2 v = startTrigger.size;
 		v.x = (float)obj["trigw"].doubleValue;
-		collider2D.size = v;
+		startTrigger.size = v;
 	}
 
 	void OnTriggerEnter2D(Collider2D other)

@@ -38,10 +38,9 @@ public class SeekerPickup : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        GameObject go = other.gameObject;
         // The pickup reacts only to objects on layer 14. Seekers are switched on before the pickup
         // is despawned back to the pool.
-        if (go.layer == (int)GameLayer.NinjaTrigger)
+        if (other.gameObject.layer == (int)GameLayer.NinjaTrigger)
         {
             Ninja.SetSeekersOn();
             PlayPickupEffect();
