@@ -117,11 +117,11 @@ public class GoombaEnemy : LevelItem {
 
     void PlayBreakEffect(Vector2 otherPos) {
         LevelManager.SoldiersKilled++;
-        Vector2 otherTo = ((Vector2)thisTransform.position - otherPos).normalized;
+        Vector2 awayFromOther = ((Vector2)thisTransform.position - otherPos).normalized;
 		GameObject effectObject = TrashMan.spawn(breakEffect, thisTransform.position, new Quaternion());
 		BreakEffect effect = effectObject.GetComponent<BreakEffect>();
         if (effect != null) {
-            effect.PlayBreakEffect(otherTo * 50f);
+            effect.PlayBreakEffect(awayFromOther * 50f);
         }
 
         GameObject goldObject = TrashMan.spawn(goldEffect, goldEffectLocation.position, new Quaternion());
