@@ -3,25 +3,25 @@
 /// </summary>
 public struct GRRuntimeInt
 {
-    int m_zk;
+    int m_mask;
     int m_val;
 
     public GRRuntimeInt(int defaultInt)
     {
         // The mask is set only in the constructor; a default-constructed struct has a zero mask.
-        m_zk = UnityEngine.Random.Range(0, 99999999);
-        m_val = defaultInt ^ m_zk;
+        m_mask = UnityEngine.Random.Range(0, 99999999);
+        m_val = defaultInt ^ m_mask;
     }
 
     public int Value
     {
         get
         {
-            return m_val ^ m_zk;
+            return m_val ^ m_mask;
         }
         set
         {
-            m_val = value ^ m_zk;
+            m_val = value ^ m_mask;
         }
     }
 }

@@ -392,27 +392,27 @@ public class ObfuscatedFile : SaveFile
         }
 
         // We also use the memory scrambling suite which requires us to have two values 
-        string encodedZKKey = GRHash.GetHash(key + "_zK");
-        if (_intValues.ContainsKey(encodedZKKey) == false)
+        string encodedMaskKey = GRHash.GetHash(key + "_zK");
+        if (_intValues.ContainsKey(encodedMaskKey) == false)
         {
             return returnDefault;
         }
 
         int val = _intValues[encodedKey];
-        int zK = _intValues[encodedZKKey];
+        int mask = _intValues[encodedMaskKey];
 
-        return val ^ zK;
+        return val ^ mask;
     }
 
     // Set an int using the current save storage scheme
     protected void SetIntValue(string key, int val)
     {
         string encodedKey = GRHash.GetHash(key);
-        string encodedZKKey = GRHash.GetHash(key + "_zK");
+        string encodedMaskKey = GRHash.GetHash(key + "_zK");
 
         // A new mask on every write, so the same value is stored differently each save.
-        int zK = UnityEngine.Random.Range(0, 99999999);
-        int encodedVal = val ^ zK;
+        int mask = UnityEngine.Random.Range(0, 99999999);
+        int encodedVal = val ^ mask;
 
         if (_intValues.ContainsKey(encodedKey) == true)
         {
@@ -422,13 +422,13 @@ public class ObfuscatedFile : SaveFile
         {
             _intValues.Add(encodedKey, encodedVal);
         }
-        if (_intValues.ContainsKey(encodedZKKey) == true)
+        if (_intValues.ContainsKey(encodedMaskKey) == true)
         {
-            _intValues[encodedZKKey] = zK;
+            _intValues[encodedMaskKey] = mask;
         }
         else
         {
-            _intValues.Add(encodedZKKey, zK);
+            _intValues.Add(encodedMaskKey, mask);
         }
         // Hash writes do not set _dirty themselves; every caller also writes a value, which does.
         _dirty = true;
