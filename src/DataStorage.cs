@@ -47,16 +47,16 @@ public class DataStorage : MonoBehaviour
         _saveFile = new ObfuscatedFile(saveFileName);
 
         // check for first launch
-        string firstLaunch = _saveFile.GetString(applicationVersionKey, string.Empty);
+        string savedVersion = _saveFile.GetString(applicationVersionKey, string.Empty);
         // An empty stored version means no earlier save; any other value than this build's marks
         // an upgrade.
         DataStorage.firstLaunch = false;
-        if (firstLaunch == string.Empty)
+        if (savedVersion == string.Empty)
         {
             DataStorage.firstLaunch = true;
             DataStorage.newVersion = true;
         }
-        else if (firstLaunch != "1.0.3")
+        else if (savedVersion != "1.0.3")
         {
             DataStorage.newVersion = true;
         }

@@ -19,13 +19,13 @@ public class GRHash
         // Create a new instance of the MD5CryptoServiceProvider object.
         MD5CryptoServiceProvider md5Hasher = new MD5CryptoServiceProvider();
         // Convert the input string to a byte array and compute the hash.
-        byte[] returnArray = md5Hasher.ComputeHash(data);
+        byte[] hashBytes = md5Hasher.ComputeHash(data);
         // Create a hexadecimal string from the byte array
         string hashOutput = string.Empty;
-        for(int i = 0; i < returnArray.Length; i++) {
+        for(int i = 0; i < hashBytes.Length; i++) {
             // Each byte is padded to two hex digits, so 0x0A gives "0a" and the result is always
             // 32 characters.
-            hashOutput = hashOutput + System.Convert.ToString(returnArray[i], 16).PadLeft(2, '0');
+            hashOutput = hashOutput + System.Convert.ToString(hashBytes[i], 16).PadLeft(2, '0');
         }
         return hashOutput.PadLeft(32, '0');
 	}
