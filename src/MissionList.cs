@@ -6,25 +6,21 @@ public class MissionList : ScriptableObject {
     public List<MissionData> missions;
 
     public int GetMissionAtIndex(int index) {
-        int localIndex = index;
-
-        while (localIndex >= missions.Count) {
-            localIndex = GetModIndex(localIndex);
+        while (index >= missions.Count) {
+            index = GetModIndex(index);
         }
 
-        return localIndex;
+        return index;
     }
 
     private int GetModIndex(int index) {
-        int localIndex = index;
-
-        if (localIndex >= missions.Count) {
-            localIndex %= missions.Count;
+        if (index >= missions.Count) {
+            index %= missions.Count;
             if (missions.Count > 200) {
-                localIndex += 200;
+                index += 200;
             }
         }
 
-        return localIndex;
+        return index;
     }
 }
