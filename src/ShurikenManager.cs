@@ -79,26 +79,25 @@ public class ShurikenManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the variable name, this collects the shurikens that are still locked. It returns -1
-    /// when all are unlocked.
+    /// Picks one of the shurikens that are still locked. It returns -1 when all are unlocked.
     /// </summary>
     public static int GetRandomShurikenID()
     {
-        List<ShurikenData> unlockedShurikens = new List<ShurikenData>();
+        List<ShurikenData> lockedShurikens = new List<ShurikenData>();
         for (int i = 0; i < s_shurikenList.shurikens.Count; ++i)
         {
             if( !s_shurikenList.shurikens[i].unlocked )
             {
-                unlockedShurikens.Add(s_shurikenList.shurikens[i]);
+                lockedShurikens.Add(s_shurikenList.shurikens[i]);
             }
         }
 
-        if( unlockedShurikens.Count <= 0 )
+        if( lockedShurikens.Count <= 0 )
         {
             return (-1);
         }
-        int random = Random.Range(0, unlockedShurikens.Count);
-        return (unlockedShurikens[random].id);
+        int random = Random.Range(0, lockedShurikens.Count);
+        return (lockedShurikens[random].id);
     }
 
     /// <summary>
