@@ -29,8 +29,8 @@ public class ShurikenManager : MonoBehaviour
     {
         s_shurikenList = Resources.Load<ShurikenList>("Shuriken/_ShurikenList");
         // Clears unlocked flags on the loaded asset, because in-memory asset edits can linger.
-        // Unlock state then comes only from PlayerStats. ShurikenData is reassigned after the
-        // edit, which suggests it is a struct.
+        // Unlock state then comes only from PlayerStats. ShurikenData is a struct, so each edited
+        // copy is written back.
         for( int i=0; i < s_shurikenList.shurikens.Count; ++i)
         {
             ShurikenData data = s_shurikenList.shurikens[i];
