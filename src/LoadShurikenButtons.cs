@@ -30,7 +30,7 @@ public class LoadShurikenButtons : MonoBehaviour {
 		{
 			ShurikenData shurikenData = ShurikenManager.shurikenList.shurikens[i];
 
-			GameObject shurikenButton = Instantiate(shurikenButtonPrefab) as GameObject;
+			GameObject shurikenButton = Instantiate(shurikenButtonPrefab);
 			shurikenButton.transform.SetParent(this.gameObject.transform);
 			ShurikenButton button = shurikenButton.GetComponent<ShurikenButton>();
 			button.InitShurikenButton(shurikenData);

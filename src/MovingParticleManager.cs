@@ -35,7 +35,7 @@ public class MovingParticleManager : MonoBehaviour
                 particleList[i].UpdateParticle();
                 if (!particleList[i].isEffectsActvie())
                 {
-                    MovingAnimatedParticle effect = (MovingAnimatedParticle)particleList[i];
+                    MovingAnimatedParticle effect = particleList[i];
                     particleList.Remove(effect);
                     TrashMan.despawn(effect.gameObject);
                 }

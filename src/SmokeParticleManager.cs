@@ -38,7 +38,7 @@ public class SmokeParticleManager : MonoBehaviour
                 smoke[i].UpdateParticle();
                 if (!smoke[i].isSmokeActvie())
                 {
-                    SmokeParticle smokeParticle = (SmokeParticle)smoke[i];
+                    SmokeParticle smokeParticle = smoke[i];
                     smoke.Remove(smokeParticle);
                     TrashMan.despawn(smokeParticle.gameObject);
                 }
