@@ -18,7 +18,7 @@ public class GamePanel : UIPanel {
 	
 	private int goldCount = 0;
 	private int healthCount = 0;
-	private StringBuilder distanceBuilder = new StringBuilder();
+	private StringBuilder descBuilder = new StringBuilder();
 
 	private MissionData m_missionData;
 
@@ -259,38 +259,38 @@ public class GamePanel : UIPanel {
 	private void ApplyDescText(Text text)
 	{
 		// The builder is cleared and reused to avoid a new builder each refresh.
-		distanceBuilder.Remove(0, distanceBuilder.Length);
+		descBuilder.Remove(0, descBuilder.Length);
 
 		switch(m_missionData.missionType){
 
 		case MissionType.Assassination:
-			distanceBuilder.Append(string.Format(Language.Get("INGAME_ASSASSINATION_DESC"), LevelManager.SoldiersKilled.ToString(), m_missionData.goal));
+			descBuilder.Append(string.Format(Language.Get("INGAME_ASSASSINATION_DESC"), LevelManager.SoldiersKilled.ToString(), m_missionData.goal));
 			break;
 			
 		case MissionType.Espionage:
-			distanceBuilder.Append(string.Format(Language.Get("INGAME_ESPIONAGE_DESC"), LevelManager.Scrolls.ToString(), m_missionData.goal));
+			descBuilder.Append(string.Format(Language.Get("INGAME_ESPIONAGE_DESC"), LevelManager.Scrolls.ToString(), m_missionData.goal));
 			break;
 			
 		case MissionType.Infiltration:
 			// Infiltration progress and target both use the goal times ten, e.g. goal 5 gives a
 			// target of 50.
-			distanceBuilder.Append(string.Format(Language.Get("INGAME_INFILTRATION_DESC"), LevelManager.GetInfiltrationDistance((m_missionData.goal * 10f)), (m_missionData.goal * 10f)));
+			descBuilder.Append(string.Format(Language.Get("INGAME_INFILTRATION_DESC"), LevelManager.GetInfiltrationDistance((m_missionData.goal * 10f)), (m_missionData.goal * 10f)));
 			break;
 			
 		case MissionType.Sabotage:
-			distanceBuilder.Append(string.Format(Language.Get("INGAME_SABOTAGE_DESC"), LevelManager.CrushedBridges.ToString(), m_missionData.goal));
+			descBuilder.Append(string.Format(Language.Get("INGAME_SABOTAGE_DESC"), LevelManager.CrushedBridges.ToString(), m_missionData.goal));
 			break;
 			
 		case MissionType.Wandering:
-			distanceBuilder.Append(string.Format(Language.Get("INGAME_WANDERING_DESC"), LevelManager.Shrines.ToString(), m_missionData.goal));
+			descBuilder.Append(string.Format(Language.Get("INGAME_WANDERING_DESC"), LevelManager.Shrines.ToString(), m_missionData.goal));
 			break;
 
 		case MissionType.Endless:
-			distanceBuilder.Append(string.Format(Language.Get("INGAME_ENDLESS_DESC"), LevelManager.GetTravelDistance()));
+			descBuilder.Append(string.Format(Language.Get("INGAME_ENDLESS_DESC"), LevelManager.GetTravelDistance()));
 			break;
 		}
 
-		text.text = distanceBuilder.ToString();
+		text.text = descBuilder.ToString();
 	}
 
 	public override bool BackButtonPressed()
