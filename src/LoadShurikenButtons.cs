@@ -67,11 +67,11 @@ public class LoadShurikenButtons : MonoBehaviour {
 		
 		var width = (horizLayoutGroup.padding.left) +  (pix) + (horizLayoutGroup.padding.right);
 		
-		var playerRT = this.gameObject.GetComponent<RectTransform>();
+		var contentRT = this.gameObject.GetComponent<RectTransform>();
 		
-		var sizeDelta = playerRT.sizeDelta;
+		var sizeDelta = contentRT.sizeDelta;
 		sizeDelta.x = width;
-		playerRT.sizeDelta = sizeDelta;
+		contentRT.sizeDelta = sizeDelta;
 		
 		listAvailable = true;
 	}
@@ -109,9 +109,9 @@ public class LoadShurikenButtons : MonoBehaviour {
 		for (int i = 0; i < buttonList.Count; i++){
 			buttonList[i].newImage.enabled = false;
 			
-			ShurikenData nextData = ShurikenManager.GetShuriken(buttonList[i].m_shurikenData.id);
+			ShurikenData buttonData = ShurikenManager.GetShuriken(buttonList[i].m_shurikenData.id);
 			
-			if (shurikenID == nextData.id){		
+			if (shurikenID == buttonData.id){		
 				var scrollRectTransform = this.gameObject.GetComponent<RectTransform>();
 				var localPos = scrollRectTransform.localPosition;
 				// Shifts the content so the chosen button sits in the middle of the parent's

@@ -74,8 +74,8 @@ public class UpgradeButton : MonoBehaviour
         // Update the animation and start it
         upgradeAnimation.gameObject.SetActive(true);
         int index = currentLevel - 1;
-        RectTransform otherRect = upgradeAnimation.GetComponent<RectTransform>();
-        otherRect.position = levelImages[index].rectTransform.position;
+        RectTransform animationRect = upgradeAnimation.GetComponent<RectTransform>();
+        animationRect.position = levelImages[index].rectTransform.position;
 
         upgradeAnimation.PlayAnimation(AnimationFinished);
     }

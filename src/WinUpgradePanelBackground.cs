@@ -65,8 +65,8 @@ public class WinUpgradePanelBackground : MonoBehaviour {
     {
         // The int overload of Random.Range excludes the upper bound, so every index is valid;
         // lightningTexture must not be empty.
-        int randomSprite = UnityEngine.Random.Range(0, lightningTexture.Length);
-        image.sprite = lightningTexture[randomSprite];
+        int randomIndex = UnityEngine.Random.Range(0, lightningTexture.Length);
+        image.sprite = lightningTexture[randomIndex];
     }
 
     private void SetMainImage()
