@@ -9,7 +9,7 @@ namespace Com.Google.Android.Gms.Common.Api
     /// </summary>
     public interface ResultCallback<R>  where R : Result
     {
-        void onResult(R arg_Result_1);
+        void onResult(R result);
     }
 
     public interface Result
