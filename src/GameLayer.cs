@@ -13,7 +13,7 @@ public enum GameLayer
 	/// </summary>
 	Sword = 10,
 	/// <summary>
-	/// The ninja's pickup trigger; the pickups compare layer 14 as a literal.
+	/// The ninja's pickup trigger, the only layer the pickups react to.
 	/// </summary>
 	NinjaTrigger = 14,
 }
