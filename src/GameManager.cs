@@ -763,7 +763,7 @@ public class GameManager : MonoBehaviour
 		HideAllPanels();
 		PushUIPanel(openChestPanel);
 		
-		PlayerStats.PlayerChestsOpeneedIncrement();
+		PlayerStats.PlayerChestsOpenedIncrement();
 		
 		CHEST_REWARD chestReward = GameData.GetChestReward();
 		// GiveReward returns -1 for every reward except a successful shuriken unlock.

@@ -42,7 +42,7 @@ public class MagnetPickup : MonoBehaviour {
         // pickup is despawned back to the pool.
         if (other.gameObject.layer == (int)GameLayer.NinjaTrigger)
         {
-            Ninja.SetCoinMagenetOn();
+            Ninja.SetCoinMagnetOn();
 
             PlayPickupEffect();
             TrashMan.despawn(gameObject);

@@ -40,7 +40,7 @@ public class MovingAnimatedParticle : MonoBehaviour
 		transform.position += (Vector3)(m_velocity * Time.deltaTime);
 	}
 
-	public bool isEffectsActvie()
+	public bool isEffectsActive()
 	{
 		return m_time < lifeTime;
 	}

@@ -33,7 +33,7 @@ public class MovingParticleManager : MonoBehaviour
             for (int i = particleList.Count - 1; i >= 0; i--)
             {
                 particleList[i].UpdateParticle();
-                if (!particleList[i].isEffectsActvie())
+                if (!particleList[i].isEffectsActive())
                 {
                     MovingAnimatedParticle effect = particleList[i];
                     particleList.Remove(effect);

@@ -150,10 +150,7 @@ public class Ninja : MonoBehaviour
     public static float coinMagnetTimer;
 
     public static bool heatSeekingOn;
-    /// <summary>
-    /// Timer for heatSeekingOn despite the spelling.
-    /// </summary>
-    public static float headSeekingTimer;
+    public static float heatSeekingTimer;
 
     public LayerMask coinLayer;
     public MagnetPowerUpEffect m_magnetPowerUpEffect;
@@ -234,7 +231,7 @@ public class Ninja : MonoBehaviour
         coinMagnetOn = false;
         coinMagnetTimer = 0;
         heatSeekingOn = false;
-        headSeekingTimer = 0;
+        heatSeekingTimer = 0;
         powerupLoopCount = 0;
 
         m_magnetPowerUpEffect.StopEffect();
@@ -276,7 +273,7 @@ public class Ninja : MonoBehaviour
         coinMagnetOn = false;
         coinMagnetTimer = 0;
         heatSeekingOn = false;
-        headSeekingTimer = 0;
+        heatSeekingTimer = 0;
         powerupLoopCount = 0;
 
         m_magnetPowerUpEffect.StopEffect();
@@ -599,9 +596,9 @@ public class Ninja : MonoBehaviour
 
         if (heatSeekingOn)
         {
-            headSeekingTimer -= Time.deltaTime;
+            heatSeekingTimer -= Time.deltaTime;
 
-            if (headSeekingTimer <= 0)
+            if (heatSeekingTimer <= 0)
             {
                 MusicManager.PlayInGameMusic();
                 heatSeekingOn = false;
@@ -1044,7 +1041,7 @@ public class Ninja : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public static void SetCoinMagenetOn()
+    public static void SetCoinMagnetOn()
     {
         coinMagnetOn = true;
         _instance.m_magnetPowerUpEffect.PlayEffect();
@@ -1059,7 +1056,7 @@ public class Ninja : MonoBehaviour
     public static void SetSeekersOn()
     {
         heatSeekingOn = true;
-        headSeekingTimer = PlayerStats.PickupSeekerUpgradableItem().defaultSeconds + (PlayerStats.PickupSeekerLevel * PlayerStats.PickupSeekerUpgradableItem().multiplierSeconds);
+        heatSeekingTimer = PlayerStats.PickupSeekerUpgradableItem().defaultSeconds + (PlayerStats.PickupSeekerLevel * PlayerStats.PickupSeekerUpgradableItem().multiplierSeconds);
 
         _instance.PlayPowerUpLoop(false);
     }

@@ -28,7 +28,7 @@ public class NinjaInput : MonoBehaviour
 	{
 		// Init subscribes again on every call, so calling it twice makes each swipe call Swipe
 		// twice.
-		swipeDetector.onSwipeDeteced += Swipe;
+		swipeDetector.onSwipeDetected += Swipe;
 		inputState = NinjaInputState.NONE;
 
         attackPressed = false;

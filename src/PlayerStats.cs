@@ -190,12 +190,12 @@ public class PlayerStats : MonoBehaviour {
 		m_VideoAdsWatched.Level++;
 	}
 
-	public static int ChestsOpeneed
+	public static int ChestsOpened
 	{
 		get { return m_ChestsOpened.Level; }
 	}
 
-	public static void PlayerChestsOpeneedIncrement ()
+	public static void PlayerChestsOpenedIncrement ()
 	{
 		m_ChestsOpened.Level++;
 	}

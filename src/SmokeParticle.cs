@@ -46,7 +46,7 @@ public class SmokeParticle : MonoBehaviour
 		SetAlpha(1f - t);
 	}
 
-	public bool isSmokeActvie()
+	public bool isSmokeActive()
 	{
 		return m_time < lifeTime;
 	}

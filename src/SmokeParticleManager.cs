@@ -36,7 +36,7 @@ public class SmokeParticleManager : MonoBehaviour
             for (int i = smoke.Count - 1; i >= 0; i--)
             {
                 smoke[i].UpdateParticle();
-                if (!smoke[i].isSmokeActvie())
+                if (!smoke[i].isSmokeActive())
                 {
                     SmokeParticle smokeParticle = smoke[i];
                     smoke.Remove(smokeParticle);

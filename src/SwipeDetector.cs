@@ -17,7 +17,7 @@ public class SwipeDetector : MonoBehaviour {
 	// state management variables
 	private SwipeDirection _swipeDetectionState;
 
-	public event System.Action<SwipeDirection,int> onSwipeDeteced;
+	public event System.Action<SwipeDirection,int> onSwipeDetected;
 
 	void Update()
 	{
@@ -69,8 +69,8 @@ public class SwipeDetector : MonoBehaviour {
 				if( !_didCompleteDetection && checkForSwipeCompletion( touch ) )
 				{
 					_didCompleteDetection = true;
-					if( onSwipeDeteced != null )
-						onSwipeDeteced( completedSwipeDirection, _activeTouchID );
+					if( onSwipeDetected != null )
+						onSwipeDetected( completedSwipeDirection, _activeTouchID );
 					_activeTouchID = -1;
 				}
 				else
